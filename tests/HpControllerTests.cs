@@ -30,12 +30,13 @@ public class HpControllerTests {
     }
 
     /// <summary>
-    /// Drives the current vehicle into its zone and taps the button; the bar gains rate a frame,
-    /// passes 1.1 on the given frame after the tap, and count advances on the next. One more frame
-    /// picks up the next vehicle.
+    /// After a frame that picks up the current vehicle, drives it into its zone and taps the
+    /// button; the bar gains rate a frame while the vehicle is frozen and the button hidden,
+    /// passes 1.1 on the given frame after the tap, and count advances on the next.
     /// </summary>
     static void Park(HpController hp, float rate, int frames)
     {
+        Frames(1);
         int count = HpController.count;
         Vector3 drop = hp.droppoint.transform.position;
 
@@ -43,6 +44,8 @@ public class HpControllerTests {
         Assert.True(Level.Tap(hp));
         Frames(1);
         Assert.Equal(rate, hp.Temphealth, 5);
+        Assert.Equal(RigidbodyConstraints.FreezeAll, hp.busplayer.GetComponent<Rigidbody>().constraints);
+        Assert.False(hp.parking.activeSelf);
         Frames(frames - 2);
         Assert.True(hp.Temphealth < 1.1f);
         Frames(1);
@@ -50,7 +53,6 @@ public class HpControllerTests {
         Assert.Equal(count, HpController.count);
         Frames(1);
         Assert.Equal(count + 1, HpController.count);
-        Frames(1);
     }
 
     [Fact]
@@ -91,6 +93,7 @@ public class HpControllerTests {
 
         foreach (string step in steps)
         {
+            Frames(1);
             string vehicle = step.Split(' ')[0];
             string arrow = "arrow" + (vehicle == "Bullet" ? "bullet" : vehicle);
 
@@ -109,6 +112,7 @@ public class HpControllerTests {
 
         Assert.True(hp.lowercube.activeSelf && !hp.uppercube.activeSelf);
         Park(hp, .03f, 37);
+        Frames(1);
         Assert.True(hp.uppercube.activeSelf && !hp.lowercube.activeSelf);
     }
 
@@ -121,6 +125,7 @@ public class HpControllerTests {
         Park(hp, .03f, 37);
         Assert.Equal(RigidbodyConstraints.FreezeAll, rhino.constraints);
         Park(hp, .03f, 37);
+        Frames(1);
         Assert.Equal(RigidbodyConstraints.None, rhino.constraints);
     }
 
@@ -145,6 +150,7 @@ public class HpControllerTests {
         Image fuel = hp.Image;
 
         Park(hp, .0301f, 37);
+        Frames(1);
 
         Assert.Equal(0f, fuel.fillAmount);
         Assert.Equal("Image", hp.Image.gameObject.name);
@@ -170,6 +176,7 @@ public class HpControllerTests {
     {
         HpController hp = Start(2);
         Park(hp, .03f, 37);
+        Frames(1);
 
         GameObject message = GameObject.Find("FloatingDamage 1(Clone)");
         Assert.Same(GameObject.Find("RCCCanvas").transform, message.transform.parent);
@@ -179,6 +186,7 @@ public class HpControllerTests {
         Frames(120);
         Assert.False(message.activeSelf);
         Park(hp, .03f, 37);
+        Frames(1);
         Assert.Null(GameObject.Find("FloatingDamage 1(Clone)"));
     }
 
