@@ -69,12 +69,20 @@ public static class Level {
         hp.wayrhino = new GameObject("wayrhino");
         hp.uppercube = new GameObject("uppercube");
         hp.lowercube = new GameObject("lowercube");
-        foreach (GameObject way in new[] { hp.wayADP, hp.wayjugger, hp.wayBullet, hp.waypolice, hp.wayrhino, hp.uppercube, hp.lowercube })
+        foreach (GameObject way in Waypoints(hp))
         {
             way.SetActive(false);
         }
         typeof(HpController).GetField("canvas", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hp, rcccanvas.AddComponent<Canvas>());
         return hp;
+    }
+
+    /// <summary>
+    /// The waypoints and cubes that HpController shows and hides.
+    /// </summary>
+    public static GameObject[] Waypoints(HpController hp)
+    {
+        return new[] { hp.wayADP, hp.wayjugger, hp.wayBullet, hp.waypolice, hp.wayrhino, hp.uppercube, hp.lowercube };
     }
 
     /// <summary>

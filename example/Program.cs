@@ -50,7 +50,7 @@ string State()
 {
     Func<GameObject, string> at = o => string.Format("{0} ({1}, {2})", o.name, o.transform.position.x, o.transform.position.z);
     Func<string[], Func<GameObject, bool>, string> names = (tags, on) => string.Join(" ", tags.Select(GameObject.FindGameObjectWithTag).Where(o => o != null && on(o)).Select(o => o.name));
-    string ways = string.Join(" ", new[] { hp.wayADP, hp.wayjugger, hp.wayBullet, hp.waypolice, hp.wayrhino, hp.uppercube, hp.lowercube }.Where(o => o.activeSelf).Select(o => o.name));
+    string ways = string.Join(" ", Level.Waypoints(hp).Where(o => o.activeSelf).Select(o => o.name));
     GameObject message = GameObject.Find("FloatingDamage 1(Clone)");
 
     return string.Format("level {0} count {1}: {2} -> {3}; controllers on: {4}; arrows on: {5}; drop points shown: {6}; waypoints on: {7}; button {8}; bar {9} {10:0.00}; {11} {12}{13}",
