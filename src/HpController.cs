@@ -842,15 +842,15 @@ public class HpController : MonoBehaviour {
     {
         string txt = "Well Parked!!" ;
 
-        FloatingDamage freeallObj;
+        FloatingDamage pooledObj;
         if (pooler.Count < MAX_OBJ)
         {
             // The prefab is loaded by path from a Resources folder. Renaming or moving it makes
             // Load return null, and Instantiate then throws.
             GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/FloatingDamage 1"));
             go.transform.SetParent(canvas.transform, false);
-            freeallObj = go.GetComponent<FloatingDamage>();
-            pooler.Add(freeallObj);
+            pooledObj = go.GetComponent<FloatingDamage>();
+            pooler.Add(pooledObj);
         }
         else
         {
@@ -859,16 +859,16 @@ public class HpController : MonoBehaviour {
             if (pooler.Where(f => f.gameObject.activeSelf == true).Count() == MAX_OBJ) return;
             // This is reached only with MAX_OBJ pooled objects and fewer than that active, so
             // First always finds an inactive one.
-            freeallObj = pooler.Where(f => f.gameObject.activeSelf == false).First().GetComponent<FloatingDamage>();
-            freeallObj.gameObject.SetActive(true);
+            pooledObj = pooler.Where(f => f.gameObject.activeSelf == false).First().GetComponent<FloatingDamage>();
+            pooledObj.gameObject.SetActive(true);
         }
 
         // The message is placed at this object's screen position. Camera.main requires a camera
         // tagged MainCamera.
-        freeallObj.transform.position = Camera.main.WorldToScreenPoint(this.transform.position);
-        freeallObj.TextDamage.text = txt;
-        freeallObj.ShowMe();
-        Destroy(freeallObj.TextDamage, 5.0f);
+        pooledObj.transform.position = Camera.main.WorldToScreenPoint(this.transform.position);
+        pooledObj.TextDamage.text = txt;
+        pooledObj.ShowMe();
+        Destroy(pooledObj.TextDamage, 5.0f);
 
     }
 
