@@ -840,8 +840,6 @@ public class HpController : MonoBehaviour {
 
     public void CreateOrUseObj()
     {
-        string txt = "Well Parked!!" ;
-
         FloatingDamage pooledObj;
         if (pooler.Count < MAX_OBJ)
         {
@@ -859,14 +857,14 @@ public class HpController : MonoBehaviour {
             if (pooler.Where(f => f.gameObject.activeSelf == true).Count() == MAX_OBJ) return;
             // This is reached only with MAX_OBJ pooled objects and fewer than that active, so
             // First always finds an inactive one.
-            pooledObj = pooler.Where(f => f.gameObject.activeSelf == false).First().GetComponent<FloatingDamage>();
+            pooledObj = pooler.Where(f => f.gameObject.activeSelf == false).First();
             pooledObj.gameObject.SetActive(true);
         }
 
         // The message is placed at this object's screen position. Camera.main requires a camera
         // tagged MainCamera.
         pooledObj.transform.position = Camera.main.WorldToScreenPoint(this.transform.position);
-        pooledObj.TextDamage.text = txt;
+        pooledObj.TextDamage.text = "Well Parked!!";
         pooledObj.ShowMe();
         Destroy(pooledObj.TextDamage, 5.0f);
 
